@@ -1,0 +1,12 @@
+namespace MelbeRel.Enums
+{
+	/// <summary>
+	/// Modes of the PIN screen.
+	/// </summary>
+	public enum LoginTypeEnum
+	{
+		LOGIN,
+		REGISTER,
+		FORGOT
+	}
+}
