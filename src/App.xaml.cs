@@ -12,6 +12,10 @@ namespace MelbeRel
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class App : Application
     {
+        // The XAML compiler looks up the xct xmlns only in assemblies this one references, and
+        // the XAML's TouchEffect is the toolkit's only use; naming it here keeps the reference.
+        static readonly Type TouchEffectType = typeof(Xamarin.CommunityToolkit.Effects.TouchEffect);
+
         public App()
         {
             // Must run first so the colour and style resources exist before MainMenu is built.

@@ -3,7 +3,6 @@ using MelbeRel.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using Xamarin.CommunityToolkit.ObjectModel;
 using System.Threading.Tasks;
 using System.IO;
 using System.Runtime.CompilerServices;

@@ -1,4 +1,3 @@
-using MelbeRel.ExceptionHandle;
 using MelbeRel.Models;
 using MelbeRel.ViewModels;
 using System;

@@ -7,10 +7,8 @@ using MelbeRel.Views._CustomViews.MyZone;
 using MelbeRel.Views.CustomViews;
 using MelbeRel.Views.Zone.CoupleExcercise;
 using MelbeRel.Views.Zone;
-using MelbeRel.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MelbeRel.Services;
 
 namespace MelbeRel.Views
 {

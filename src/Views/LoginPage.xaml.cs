@@ -1,6 +1,5 @@
 using Newtonsoft.Json.Linq;
 using MelbeRel.Classes;
-using MelbeRel.PopUp;
 using MelbeRel.ViewModels;
 using MelbeRel.Views;
 using MelbeRel.Views.CustomViews;

@@ -52,7 +52,7 @@ namespace MelbeRel.Views
         {
             // The resource name is built from the chapter colour in upper case, so every colour
             // needs a matching SUBHEADER image.
-            Header.Source = ImageSource.FromResource("MelbeRel.Images.Subchapters.SUBHEADER_" + ChapterData.Color.ToString().ToUpper() + ".png", null);
+            Header.Source = ImageSource.FromResource("MelbeRel.Images.Subchapters.SUBHEADER_" + ChapterData.Color.ToString().ToUpper() + ".png");
         }
 
         private async Task AddData()

@@ -88,7 +88,7 @@ namespace MelbeRel.Views.CustomViews
         {
             var bookmarkImageType = _isBookmarked ? ReturnBookmarkPath("ACTIVE", _chapterColor) : ReturnBookmarkPath("INACTIVE", _chapterColor);
 
-            Bookmark.ImageSource = ImageSource.FromResource(bookmarkImageType, null);
+            Bookmark.ImageSource = ImageSource.FromResource(bookmarkImageType);
         }
 
         private string ReturnBookmarkPath(string fileName, string color)

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using MelbeRel.Classes;
 using MelbeRel.Enums;
 using MelbeRel.Models;
-using MelbeRel.Models.Table;
 using MelbeRel.ViewModels;
 using MelbeRel.Views._CustomViews.Chapters;
 using Xamarin.Forms;

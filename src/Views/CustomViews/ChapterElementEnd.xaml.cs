@@ -19,7 +19,7 @@ namespace MelbeRel.Views.CustomViews
 
         private void SetImage(string color)
         {
-            EndImage.Source = ImageSource.FromResource("MelbeRel.Images.Subchapters.DOTS_" + color + ".png", null);
+            EndImage.Source = ImageSource.FromResource("MelbeRel.Images.Subchapters.DOTS_" + color + ".png");
         }
     }
 }

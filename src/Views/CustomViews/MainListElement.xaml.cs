@@ -34,7 +34,7 @@ namespace MelbeRel.Views.CustomViews
 
         private void SetArrow()
         {
-            ArrowImage.Source = ImageSource.FromResource("MelbeRel.Images.Chapters.ARROW_" + _chapterColor + ".png", null);
+            ArrowImage.Source = ImageSource.FromResource("MelbeRel.Images.Chapters.ARROW_" + _chapterColor + ".png");
         }
 
         private async void OnAreaTapped()

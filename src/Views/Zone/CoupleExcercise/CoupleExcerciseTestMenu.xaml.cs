@@ -2,9 +2,6 @@ using System;
 using MelbeRel.Classes;
 using MelbeRel.ViewModels;
 using MelbeRel.Views.CustomViews;
-using MelbeRel.Views.CustomViews.SubSection;
-using MelbeRel.Views.Zone.MyZone.FamilyPosition;
-using MelbeRel.Views.Zone.MyZone.FamilyPosition.FamilyTest;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using MelbeRel.Enums;
-using MelbeRel.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -28,7 +28,7 @@ namespace MelbeRel.Views._CustomViews.MyZone
 
         void SetWhoLabel()
         {
-            WhoLabel.Text = Data.Type == ExcerciseTestElementTypeEnum.MY ? "Mój wpis" : "Twój wpis";
+            WhoLabel.Text = Data.Type == CoupleExcerciseEnum.ME ? "Mój wpis" : "Twój wpis";
         }
 
         void ButtonClick(object sender, EventArgs e)

@@ -1,7 +1,5 @@
-using MelbeRel.Services.FeedBackSystem;
-
 using MelbeRel.Models;
-using MelbeRel.Models.Zone;
+using MelbeRel.Enums;
 using MelbeRel.ViewModels;
 using MelbeRel.Views.Zone;
 
@@ -42,8 +40,8 @@ namespace MelbeRel.Views._CustomViews.MyZone
         private void SetData()
         {
             DescriptionLabel.Text = Data.Text;
-            // Any type other than Own is labelled as the partner's entry.
-            WhoLabel.Text = Data.Type == MyFeedbackType.Own ? "Mój wpis" : "Twój wpis";
+            // Any type other than ME is labelled as the partner's entry.
+            WhoLabel.Text = Data.Type == CoupleExcerciseEnum.ME ? "Mój wpis" : "Twój wpis";
         }
         private void SetButtonClickHandlers()
         {
