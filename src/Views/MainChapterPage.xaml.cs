@@ -21,6 +21,9 @@ namespace MelbeRel.Views
             ChapterName = chapterName;
             Color = ChapterInfoHolder.GetChapterColor(ChapterName);
             InitializeComponent();
+            // Attached once here: OnAppearing runs on every return to the page, and a handler
+            // added there each time would push one page per visit on a single tap.
+            SetButtonClickHandlers();
         }
 
         protected override async void OnAppearing()
@@ -39,9 +42,6 @@ namespace MelbeRel.Views
             SetHeader();
             AddIntroduction();
             AddChapters();
-            // Also runs on every appearance, so each visit adds another handler to the same
-            // buttons.
-            SetButtonClickHandlers();
         }
 
         private void SetHeader()

@@ -20,6 +20,7 @@ namespace MelbeRel.Views
         Chapter PreviousChapter { get; set; }
         private int _currentPosition = 0;
         private int _scrollTowards = 0;
+        private bool _buttonClickHandlersSet;
 
         public SubchapterPage(Chapter chapter, int scrollToPosition = -1)
 		{
@@ -70,6 +71,12 @@ namespace MelbeRel.Views
 
         private async Task SetButtonClickHandlers()
         {
+            // The page loads again on every appearance; the guard keeps each button to one
+            // handler, or one tap would push a page per visit.
+            if (_buttonClickHandlersSet)
+                return;
+            _buttonClickHandlersSet = true;
+
             await SetNextChapter();
             await SetPreviousChapter();
             // With no following subchapter, Next leads back to the chapter's main page.
