@@ -18,7 +18,6 @@ namespace MelbeRel.Views
         public Chapter ChapterData { get; set; }
         Chapter NextChapter { get; set; }
         Chapter PreviousChapter { get; set; }
-        private int _currentPosition = 0;
         private int _scrollTowards = 0;
         private bool _buttonClickHandlersSet;
 
@@ -117,9 +116,9 @@ namespace MelbeRel.Views
         private void AddBookmark(string text)
         {
             var chapterBookmark = new ChapterBookmark(text, this, ChapterData.Color);
-            // Bookmarks are numbered by their own counter, which is separate from the child index
-            // used for questions.
-            chapterBookmark.SetData(_currentPosition++);
+            // Numbered by child index as questions are, so the saved position is the place that
+            // ScrollTowardsPosition opens, and stays the same when the page loads again.
+            chapterBookmark.SetData(ChapterStackLayout.Children.Count);
             ChapterStackLayout.Children.Add(chapterBookmark);
         }
 

@@ -6,6 +6,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -21,6 +22,8 @@ namespace MelbeRel.Host
         class Thing
         {
             public string Label;
+            /// <summary>The x:Names of the thing and of the views it stands in.</summary>
+            public List<string> Names;
             public Action Tap;
             public Action<string> Type;
         }
@@ -43,6 +46,10 @@ namespace MelbeRel.Host
         /// </summary>
         public static Phone Start(Action<Exception> onError = null)
         {
+            // A phone always has the app's data folder; off a phone it may need making.
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
+            // The app's texts are Polish, and so is the phone it runs on.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("pl-PL");
             var phone = new Phone();
             if (onError != null)
                 phone.Loop.OnError = onError;
@@ -78,6 +85,8 @@ namespace MelbeRel.Host
                 Loop.Post(_ =>
                 {
                     leaving?.SendDisappearing();
+                    // A phone's renderer enables the page it shows; alerts wait for that.
+                    coming.IsPlatformEnabled = true;
                     coming.SendAppearing();
                 }, null);
             }
@@ -94,15 +103,18 @@ namespace MelbeRel.Host
             Do(() => alert.SetResult(accept));
         }
 
-        public void Tap(int number) => Find(number).Tap();
+        public void Tap(int number) => (Find(number).Tap ?? throw new ArgumentException($"{number} is typed into: {number}=text"))();
 
-        public void Type(int number, string text) => Find(number).Type(text);
+        public void Type(int number, string text) => (Find(number).Type ?? throw new ArgumentException($"{number} cannot be typed into."))(text);
 
-        /// <summary>Taps the thing whose label is the text, or else the first that holds it.</summary>
-        public void Tap(string label) => Find(label, thing => thing.Tap != null).Tap();
+        /// <summary>
+        /// Taps the nth thing whose label is the text, or else whose label holds it. A label may
+        /// be x:Names from the page down, such as "ThoughtsButtons/POSITIVE".
+        /// </summary>
+        public void Tap(string label, int nth = 1) => Find(label, nth, thing => thing.Tap != null).Tap();
 
-        /// <summary>Types into the entry or editor whose label (placeholder or name) is given.</summary>
-        public void Type(string label, string text) => Find(label, thing => thing.Type != null).Type(text);
+        /// <summary>Types into the entry or editor found as Tap finds a thing.</summary>
+        public void Type(string label, string text) => Find(label, 1, thing => thing.Type != null).Type(text);
 
         Thing Find(int number)
         {
@@ -111,12 +123,12 @@ namespace MelbeRel.Host
             return _things[number - 1];
         }
 
-        Thing Find(string label, Func<Thing, bool> canDo)
+        Thing Find(string label, int nth, Func<Thing, bool> canDo)
         {
             Screen();
             var things = _things.Where(canDo).ToList();
-            return things.FirstOrDefault(thing => thing.Label == label)
-                ?? things.FirstOrDefault(thing => thing.Label.Contains(label))
+            var named = things.Where(thing => label.Split('/').All(part => thing.Label == part || thing.Names.Contains(part))).ToList();
+            return (named.Count > 0 ? named : things.Where(thing => thing.Label.Contains(label))).Skip(nth - 1).FirstOrDefault()
                 ?? throw new ArgumentException($"\"{label}\" is not on the screen:\n{Screen()}");
         }
 
@@ -133,9 +145,10 @@ namespace MelbeRel.Host
                 var alert = Alert;
                 screen.AppendLine($"== {alert.Title} ==");
                 screen.AppendLine(alert.Message);
-                screen.AppendLine(Add(alert.Accept, () => Answer(true)));
+                if (alert.Accept != null)
+                    screen.AppendLine(Add(null, alert.Accept, () => Answer(true)));
                 if (alert.Cancel != null)
-                    screen.AppendLine(Add(alert.Cancel, () => Answer(false)));
+                    screen.AppendLine(Add(null, alert.Cancel, () => Answer(false)));
                 return screen.ToString();
             }
             screen.AppendLine($"== {Top.GetType().Name} ==");
@@ -143,9 +156,12 @@ namespace MelbeRel.Host
             return screen.ToString();
         }
 
-        string Add(string label, Action tap = null, Action<string> type = null, string shown = null)
+        string Add(Element element, string label, Action tap = null, Action<string> type = null, string shown = null)
         {
-            _things.Add(new Thing { Label = label, Tap = tap, Type = type });
+            var names = new List<string>();
+            for (var view = element; view != null; view = view.Parent)
+                names.Add(NameOf(view));
+            _things.Add(new Thing { Label = label ?? "", Names = names, Tap = tap, Type = type });
             return $"[{_things.Count}] {shown ?? label}";
         }
 
@@ -170,10 +186,10 @@ namespace MelbeRel.Host
             {
                 var command = TouchEffect.GetCommand(view);
                 if (command != null)
-                    return Add(TextIn(view), () => Do(() => command.Execute(null)));
+                    return Add(view, TextIn(view), () => Do(() => command.Execute(null)), shown: view.Opacity < 1 ? TextIn(view) + " (dimmed)" : null);
                 var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
                 if (tap != null)
-                    return Add(TextIn(view), () => Do(() => tap.SendTapped(view)));
+                    return Add(view, TextIn(view), () => Do(() => tap.SendTapped(view)));
             }
             switch (element)
             {
@@ -181,23 +197,23 @@ namespace MelbeRel.Host
                     return Text(label);
                 case Button button:
                     var buttonLabel = string.IsNullOrEmpty(button.Text) ? NameOf(button) : button.Text;
-                    return Add(buttonLabel, () => Do(button.SendClicked), shown: button.IsEnabled ? null : buttonLabel + " (disabled)");
+                    return Add(button, buttonLabel, () => Do(button.SendClicked), shown: button.IsEnabled ? null : buttonLabel + " (disabled)");
                 case ImageButton imageButton:
-                    return Add(NameOf(imageButton), () => Do(imageButton.SendClicked));
+                    return Add(imageButton, NameOf(imageButton) ?? "ImageButton", () => Do(imageButton.SendClicked));
                 case RadioButton radio:
-                    return Add(radio.Content?.ToString() ?? "", () => Do(() => radio.IsChecked = true), shown: (radio.IsChecked ? "(x) " : "( ) ") + radio.Content);
+                    return Add(radio, radio.Content?.ToString(), () => Do(() => radio.IsChecked = true), shown: (radio.IsChecked ? "(x) " : "( ) ") + radio.Content);
                 case Entry entry:
                     var entryLabel = entry.Placeholder ?? NameOf(entry);
                     var entryText = entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text;
-                    return Add(entryLabel, type: text => Do(() => entry.Text = text), shown: $"{entryLabel}: {entryText}");
+                    return Add(entry, entryLabel, type: text => Do(() => entry.Text = text), shown: $"{entryLabel}: {entryText}");
                 case Editor editor:
                     var editorLabel = editor.Placeholder ?? NameOf(editor);
-                    return Add(editorLabel, type: text => Do(() => editor.Text = text), shown: $"{editorLabel}: {editor.Text}");
+                    return Add(editor, editorLabel, type: text => Do(() => editor.Text = text), shown: $"{editorLabel}: {editor.Text}");
                 case DatePicker datePicker:
-                    return Add(NameOf(datePicker), type: text => Do(() => datePicker.Date = DateTime.Parse(text)), shown: $"{NameOf(datePicker)}: {datePicker.Date:yyyy-MM-dd}");
+                    return Add(datePicker, NameOf(datePicker), type: text => Do(() => datePicker.Date = DateTime.Parse(text)), shown: $"{NameOf(datePicker)}: {datePicker.Date:yyyy-MM-dd}");
                 case SelectableItemsView items:
                     return string.Join(Environment.NewLine, (items.ItemsSource ?? new object[0]).Cast<object>()
-                        .Select(item => Add(DescribeItem(item), () => Do(() => items.SelectedItem = item))));
+                        .Select(item => Add(items, DescribeItem(item), () => Do(() => items.SelectedItem = item))));
                 case Image _:
                 case BoxView _:
                 case ActivityIndicator _:
@@ -218,7 +234,7 @@ namespace MelbeRel.Host
                 var tap = span.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
                 if (tap == null)
                     return span.Text;
-                Add(span.Text.Trim(), () => Do(() => tap.SendTapped(label)));
+                Add(label, span.Text.Trim(), () => Do(() => tap.SendTapped(label)));
                 return $" [{_things.Count}: {span.Text.Trim()}] ";
             }));
         }

@@ -29,7 +29,7 @@ namespace MelbeRel.Views.Zone
             if (element != null)
             {
                 this.EditData = element;
-                // The person choice of the loaded element is not restored; only its text is.
+                // Restores the loaded element's person and text, so an edit keeps its side.
                 SetEditData();
             }
             SetHeader(isEditing);
@@ -67,6 +67,7 @@ namespace MelbeRel.Views.Zone
         }
         private void SetEditData()
         {
+            this._currentPerson = EditData.Type;
             this.EntryInput.SetText(EditData.Text);
         }
         private void SetButtonClickHandlers()
