@@ -72,6 +72,21 @@ namespace MelbeRel.Tests
             Phone.Tap("Zapisz hasło");
         }
 
+        /// <summary>Registers, saves the note "Zakupy", logs out and opens the forgotten password page.</summary>
+        protected void RegisterWithANoteAndOpenForgottenPassword()
+        {
+            Register();
+            Phone.Tap("Moje notatki");
+            Phone.Tap("Nowy wpis");
+            Phone.Type("Tytuł", "Zakupy");
+            Phone.Type("NoteDescription", "Mleko");
+            Phone.Tap("Zapisz wpis");
+            Phone.Tap("MyZoneButton");
+            Phone.Tap("Wyloguj");
+            Phone.Tap("Moja strefa");
+            Phone.Tap("Zmień hasło");
+        }
+
         /// <summary>Taps the first thing with the label below the line that holds the text.</summary>
         protected void TapAfter(string text, string label)
         {

@@ -177,17 +177,7 @@ namespace MelbeRel.Tests
         [Fact]
         public void Forgotten_password_asks_the_question_and_keeps_the_data()
         {
-            Register();
-            Phone.Tap("Moje notatki");
-            Phone.Tap("Nowy wpis");
-            Phone.Type("Tytuł", "Zakupy");
-            Phone.Type("NoteDescription", "Mleko");
-            Phone.Tap("Zapisz wpis");
-            Phone.Tap("MyZoneButton");
-            Phone.Tap("Wyloguj");
-
-            Phone.Tap("Moja strefa");
-            Phone.Tap("Zmień hasło");
+            RegisterWithANoteAndOpenForgottenPassword();
             Assert.Contains("Kolor?", Screen);
             Phone.Type("Odpowiedź", "niebieski");
             Phone.Tap("Dalej");
