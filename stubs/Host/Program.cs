@@ -1,6 +1,7 @@
 // The phone stand-in's console: starts the app and reads the user's taps and typing, one line
 // at a time, from standard input, which may be piped from a file.
 using System;
+using System.Threading.Tasks;
 using MelbeRel.Host;
 
 using var phone = Phone.Start(error => Console.WriteLine("App error: " + error));
@@ -9,7 +10,10 @@ while (true)
 {
     Console.Write(phone.Screen());
     Console.Write("> ");
-    var line = Console.ReadLine()?.Trim();
+    // The app's UI thread goes on running, its session timer among it, while the user types.
+    var reading = Task.Run(Console.ReadLine);
+    phone.Loop.RunUntil(() => reading.IsCompleted);
+    var line = reading.Result?.Trim();
     if (line == null || line == "quit")
         break;
     Console.WriteLine();

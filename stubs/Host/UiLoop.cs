@@ -42,11 +42,8 @@ namespace MelbeRel.Host
         /// </summary>
         public void RunUntilIdle(Func<bool> isWaiting, TimeSpan timeout)
         {
-            var previous = Current;
-            SetSynchronizationContext(this);
-            Thread = Thread.CurrentThread;
             var deadline = DateTime.UtcNow + timeout;
-            try
+            AsUiThread(() =>
             {
                 while (true)
                 {
@@ -59,6 +56,28 @@ namespace MelbeRel.Host
                     else if (_queue.TryTake(out item, 20))
                         Run(item);
                 }
+            });
+        }
+
+        /// <summary>
+        /// Runs queued work, such as the app's timers, until <paramref name="stop"/> says so: the
+        /// UI thread while the phone waits for the user.
+        /// </summary>
+        public void RunUntil(Func<bool> stop) => AsUiThread(() =>
+        {
+            while (!stop())
+                if (_queue.TryTake(out var item, 50))
+                    Run(item);
+        });
+
+        void AsUiThread(Action work)
+        {
+            var previous = Current;
+            SetSynchronizationContext(this);
+            Thread = Thread.CurrentThread;
+            try
+            {
+                work();
             }
             finally
             {
