@@ -4,7 +4,6 @@
 // console program and the tests both drive the app through it.
 using System;
 using System.CodeDom.Compiler;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -186,7 +185,10 @@ namespace MelbeRel.Host
             {
                 var command = TouchEffect.GetCommand(view);
                 if (command != null)
-                    return Add(view, TextIn(view), () => Do(() => command.Execute(null)), shown: view.Opacity < 1 ? TextIn(view) + " (dimmed)" : null);
+                {
+                    var text = TextIn(view);
+                    return Add(view, text, () => Do(() => command.Execute(null)), shown: view.Opacity < 1 ? text + " (dimmed)" : null);
+                }
                 var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
                 if (tap != null)
                     return Add(view, TextIn(view), () => Do(() => tap.SendTapped(view)));
@@ -247,8 +249,9 @@ namespace MelbeRel.Host
             {
                 if (element is VisualElement visual && !visual.IsVisible)
                     return;
-                if (element is Label label && !string.IsNullOrWhiteSpace(label.Text ?? label.FormattedText?.ToString()))
-                    texts.Add(label.Text ?? label.FormattedText.ToString());
+                var text = (element as Label)?.Text ?? (element as Label)?.FormattedText?.ToString();
+                if (!string.IsNullOrWhiteSpace(text))
+                    texts.Add(text);
                 foreach (var child in Children(element))
                     Collect(child);
             }
