@@ -11,7 +11,8 @@ namespace MelbeRel.Views
     {
         /// <summary>
         /// Static, so the count of wrong answers carries over when this page is closed and opened
-        /// again while the app process lives.
+        /// again while the app process lives; it starts again at 0 once the question is answered
+        /// or the data is wiped, as both go on to RegisterPage.
         /// </summary>
         public static int tryingNumber = 0;
         private bool _goBack;
@@ -83,6 +84,7 @@ namespace MelbeRel.Views
 
         private async Task SetNavigationAsync()
         {
+            tryingNumber = 0;
             await Navigation.PushAsync(new RegisterPage(_goBack));
             // Removed only after the push completes, so going back from RegisterPage skips this
             // page.

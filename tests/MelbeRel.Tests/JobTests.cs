@@ -188,6 +188,12 @@ namespace MelbeRel.Tests
             Phone.Tap("Moje notatki");
             Assert.Contains("Zakupy", Screen);
             Assert.Equal("nowe22", OnPhone(() => SecureStorage.GetAsync("USER_PIN")));
+            Phone.Tap("MyZoneButton");
+            Phone.Tap("Wyloguj");
+            Phone.Tap("Moja strefa");
+            Phone.Tap("Zmień hasło");
+            Phone.Tap("Dalej");
+            Assert.Contains("Zostało 5 prób.", Screen);
         }
 
         [Fact]

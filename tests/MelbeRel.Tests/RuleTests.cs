@@ -176,6 +176,12 @@ namespace MelbeRel.Tests
             Assert.Empty(Directory.GetFiles(DataPath("Notes")));
             // The data key stays, so entries saved after registering again can be read.
             Assert.NotNull(OnPhone(() => SecureStorage.GetAsync("XML_KEY")));
+            FillRegistration();
+            Phone.Tap("Wyloguj");
+            Phone.Tap("Moja strefa");
+            Phone.Tap("Zmień hasło");
+            Phone.Tap("Dalej");
+            Assert.Contains("Zostało 5 prób.", Screen);
         }
     }
 }
