@@ -129,8 +129,9 @@ namespace MelbeRel.Views
 		/// </summary>
 		private async Task SaveEntryAsync(object sender, EventArgs args)
 		{
-			// Odświeżenie danych.
-			Data.Id = Guid.NewGuid().ToString();
+			// Odświeżenie danych. An edited entry keeps its Id, so a failed save leaves it naming its
+			// file and a good one overwrites it; a new entry gets a fresh Guid.
+			Data.Id = EditDataId ?? Guid.NewGuid().ToString();
 			Data.PersonToTell = PersonToTell.Text;
 			Data.IsReady = ReadyForStep.CurrentAnswer;
 			Data.HasComfort = ComfortMyWay.CurrentAnswer;
@@ -153,14 +154,6 @@ namespace MelbeRel.Views
 				ErrorLabel.IsVisible = true;
 				ErrorLabel.Text = validationResult;
 				return;
-			}
-
-			// Przeniesienie danych do obiektu, jeżeli edytowany.
-			if (EditDataId != null)
-			{
-				// Restoring the stored Id after validation makes the save overwrite the edited
-				// entry instead of adding a copy with the fresh Guid.
-				Data.Id = EditDataId;
 			}
 
 			await ViewModel.CreateComingOutInputAsync(Data);

@@ -320,6 +320,11 @@ namespace MelbeRel.Tests
             Assert.Contains("Czy mogę to zrobić bezpiecznie?\nNie", detail);
             Assert.Contains("W jaki sposób chcę to zrobić?\nW rozmowie przez telefon/komunikator", detail);
             Phone.Tap("Edytuj wpis");
+            Phone.Type("Wybrana osoba", "");
+            Phone.Tap("Zapisz wpis");
+            Assert.Contains("Uzupełnij pierwsze pole", Screen);
+            Phone.Back();
+            Phone.Tap("Edytuj wpis");
             Assert.Contains("(x) W rozmowie przez telefon/komunikator", Screen);
             Phone.Type("Wybrana osoba", "Tata");
             Phone.Tap("Zapisz wpis");
@@ -328,6 +333,7 @@ namespace MelbeRel.Tests
             Phone.Answer(true);
             Assert.IsType<ComingOutExcercise>(Phone.Top);
             Assert.DoesNotContain("Tata", Screen);
+            Assert.Empty(Directory.GetFiles(DataPath("ComingOutExcercise")));
         }
 
         [Fact]
