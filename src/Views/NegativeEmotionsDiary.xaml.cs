@@ -41,8 +41,10 @@ namespace MelbeRel.Views
         private async Task SetData()
         {
             // The page reloads on every appearance, so the list is cleared first; otherwise each
-            // return to the page would append the entries again.
+            // return to the page would append the entries again. The clear also drops the heading
+            // declared in XAML, so it is put back above the entries.
             ContentStackLayout.Children.Clear();
+            ContentStackLayout.Children.Add(TitleLabel);
 
             await AddDiaryInputs();
         }

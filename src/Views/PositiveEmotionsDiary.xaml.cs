@@ -43,8 +43,10 @@ namespace MelbeRel.Views
         {
             // OnAppearing runs again each time this page returns to the top of the stack, so the
             // layout is emptied before reloading to keep entries from one appearance from stacking
-            // onto those of the last.
+            // onto those of the last. The clear also drops the heading declared in XAML, so it is
+            // put back above the entries.
             ContentStackLayout.Children.Clear();
+            ContentStackLayout.Children.Add(TitleLabel);
             var diaryInputs = await ViewModel.GetDiaryInputsAsync(EmotionEnum.POSITIVE);
             foreach (var diaryInput in diaryInputs)
                 ContentStackLayout.Children.Add(new Views.CustomViews.EmotionDiaryInput(diaryInput, EmotionEnum.POSITIVE, false));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using MelbeRel.Classes;
 using MelbeRel.ViewModels;
 using MelbeRel.Views;
@@ -276,15 +277,16 @@ namespace MelbeRel.Tests
 
             Phone.Tap("EmotionDiaryMenuButton");
             Phone.Tap("negatywne");
-            Assert.Contains("Kłótnia z siostrą", Screen);
+            Assert.Matches("moje negatywne emocje, nastrój, myśli i co mogę z nimi zrobić(.|\n)*Kłótnia z siostrą", Screen);
             Assert.DoesNotContain("Spacer z psem", Screen);
             Phone.Back();
             Phone.Tap("pozytywne");
-            Assert.Contains("Spacer z psem", Screen);
+            Assert.Matches("moje pozytywne emocje, nastrój, myśli(.|\n)*Spacer z psem", Screen);
             Phone.Tap("Spacer z psem");
             Phone.Tap("DeleteButton");
             Phone.Answer(true);
             Assert.DoesNotContain("Spacer z psem", Screen);
+            Assert.Single(Regex.Matches(Screen, "moje pozytywne emocje, nastrój, myśli"));
         }
 
         void AddDiaryEntry(string diaryEvent, string date, string emotion, string thoughts)
