@@ -142,14 +142,11 @@ namespace MelbeRel.Classes
                 ICryptoTransform decryptor = myAes.CreateDecryptor(myAes.Key, myAes.IV);
                 using (CryptoStream cryptoStream = new CryptoStream(memStream, decryptor, CryptoStreamMode.Read))
                 {
-                    using (StreamReader reader = new StreamReader(cryptoStream))
+                    using (BinaryReader reader = new BinaryReader(cryptoStream))
                     {
-                        // Wczytuje odszyfrowany tekst do stringa
-                        plainText = reader.ReadToEnd();
-                        // Znajduje index znaku '{'
-                        int index = plainText.IndexOf('{');
-                        // Usuwa znaki występujące przed nim
-                        plainText = plainText.Remove(0, index);
+                        // Wczytuje odszyfrowany tekst do stringa: ReadString reads the length prefix
+                        // that BinaryWriter.Write put before the text, then exactly that text.
+                        plainText = reader.ReadString();
                     }
                 }
             }

@@ -410,6 +410,13 @@ namespace MelbeRel.Tests
             Phone.Tap("DeleteButton", 1);
             Phone.Answer(true);
             Assert.DoesNotContain("Zakupy", Screen);
+
+            // Stored as 123 bytes of JSON, whose length prefix is the byte of '{'.
+            Phone.Tap("Nowy wpis");
+            Phone.Type("Tytuł", "Wakacje");
+            Phone.Type("NoteDescription", "Bilety, paszport i krem do opalania na lato");
+            Phone.Tap("Zapisz wpis");
+            Assert.Contains("Bilety, paszport i krem do opalania na lato", Screen);
         }
 
         [Fact]

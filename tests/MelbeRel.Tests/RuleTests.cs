@@ -53,6 +53,7 @@ namespace MelbeRel.Tests
             Assert.NotEqual(first, second);
             Assert.Matches("^[0-9A-F]+$", first);
             Assert.Equal(json, OnPhone(() => EncryptionManager.DecryptAsync(first)));
+            Assert.Equal("bez klamry", OnPhone(async () => await EncryptionManager.DecryptAsync(await EncryptionManager.EncryptAsync("bez klamry"))));
 
             SecureStorage.Remove("XML_KEY");
             Assert.Null(OnPhone(() => EncryptionManager.EncryptAsync(json)));
