@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using MelbeRel.Classes;
 using MelbeRel.Enums;
 using MelbeRel.Host;
 using MelbeRel.Views;
+using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -85,6 +87,14 @@ namespace MelbeRel.Tests
             Phone.Tap("Wyloguj");
             Phone.Tap("Moja strefa");
             Phone.Tap("Zmień hasło");
+        }
+
+        /// <summary>Taps the button twice before the app answers the first tap, as a quick double tap does.</summary>
+        protected void DoubleTap(string text)
+        {
+            IEnumerable<Element> Descendants(Element element) => new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
+            var button = Descendants(Phone.Top).OfType<Button>().First(b => b.Text == text);
+            Phone.Do(() => { button.SendClicked(); button.SendClicked(); });
         }
 
         /// <summary>Taps the first thing with the label below the line that holds the text.</summary>

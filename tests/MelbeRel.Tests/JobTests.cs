@@ -362,6 +362,9 @@ namespace MelbeRel.Tests
             TapAfter("Do usunięcia", "DeleteButton");
             Phone.Answer(true);
             Assert.DoesNotContain("Do usunięcia", Screen);
+            DoubleTap("Przejdź dalej");
+            Phone.Back();
+            Assert.IsType<CoupleExcerciseExpectations>(Phone.Top);
 
             Phone.Tap("CoupleExcerciseMenuButton");
             Assert.DoesNotContain("(dimmed)", Screen.Split("Zobacz wyniki")[0]);
@@ -391,6 +394,9 @@ namespace MelbeRel.Tests
         {
             Register();
             Phone.Tap("Moje notatki");
+            DoubleTap("Nowy wpis");
+            Phone.Back();
+            Assert.IsType<Notes>(Phone.Top);
             Phone.Tap("Nowy wpis");
             Phone.Type("Tytuł", "Album");
             Phone.Tap("Zapisz wpis");

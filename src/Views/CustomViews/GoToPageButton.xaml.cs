@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -17,8 +18,12 @@ namespace MelbeRel.Views.CustomViews
         private void SetButtonClickHandlers(Page pageToGo)
         {
             // Navigation is the host page's stack; pushing the same Page instance again while it
-            // is already on the stack would fail, so each tap reuses one page.
-            NewEmotionInputButton.Clicked += async (sender, args) => await Navigation.PushAsync(pageToGo);
+            // is already on the stack would fail, so a second quick tap pushes nothing.
+            NewEmotionInputButton.Clicked += async (sender, args) =>
+            {
+                if (!Navigation.NavigationStack.Contains(pageToGo))
+                    await Navigation.PushAsync(pageToGo);
+            };
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -21,8 +22,9 @@ namespace MelbeRel.Views.CustomViews
             NewEmotionInputButton.Clicked += async (sender, args) =>
             {
                 // The same Page instance is pushed on every tap, so its state persists between
-                // entries; rapid repeated taps can push it twice.
-                await Navigation.PushAsync(pageToGo);
+                // entries; a second quick tap, while it is still on the stack, pushes nothing.
+                if (!Navigation.NavigationStack.Contains(pageToGo))
+                    await Navigation.PushAsync(pageToGo);
             };
         }
     }
