@@ -144,7 +144,7 @@ namespace MelbeRel.Classes
 			RemoveElements(nameof(PathNamesEnum.EmotionDiary));
 			RemoveElements(nameof(PathNamesEnum.Notes));
 			RemoveElements(nameof(PathNamesEnum.SavedBookmarks));
-			// CoupleExcerciseResult is not in this list, so its folder is left untouched.
+			// The couple exercise keeps its result file in its own folder, so it is removed with it.
 			RemoveElements(nameof(PathNamesEnum.CoupleExcercise));
 			RemoveElements(nameof(PathNamesEnum.ComingOutExcercise));
 		}

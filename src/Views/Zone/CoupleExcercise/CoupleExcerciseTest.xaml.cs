@@ -46,8 +46,9 @@ namespace MelbeRel.Views.Zone.CoupleExcercise
         private async Task SetData()
         {
             // Clearing first keeps repeated appearances from stacking a second banner,
-            // introduction, item set and save button.
+            // introduction, item set and save button, and the saved items from holding the old set.
             ElementsStackLayout.Children.Clear();
+            _elementsInStack.Clear();
 
             ElementsStackLayout.Children.Add(new Image
             {
