@@ -1,12 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using MelbeRel.Classes;
 using MelbeRel.Enums;
 using MelbeRel.Host;
 using MelbeRel.Views;
-using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -89,12 +88,15 @@ namespace MelbeRel.Tests
             Phone.Tap("Zmień hasło");
         }
 
-        /// <summary>Taps the button twice before the app answers the first tap, as a quick double tap does.</summary>
-        protected void DoubleTap(string text)
+        /// <summary>
+        /// Taps the thing twice on the screen as it was before the first tap, as a quick double
+        /// tap does before the next page is shown.
+        /// </summary>
+        protected void DoubleTap(string label)
         {
-            IEnumerable<Element> Descendants(Element element) => new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
-            var button = Descendants(Phone.Top).OfType<Button>().First(b => b.Text == text);
-            Phone.Do(() => { button.SendClicked(); button.SendClicked(); });
+            var number = int.Parse(Regex.Match(Screen, @"\[(\d+)(\] |: )" + Regex.Escape(label)).Groups[1].Value);
+            Phone.Tap(number);
+            Phone.Tap(number);
         }
 
         /// <summary>Taps the first thing with the label below the line that holds the text.</summary>

@@ -79,9 +79,10 @@ namespace MelbeRel.Tests
         {
             Phone.Tap("STARTHERE");
             Phone.Tap("Co znajdę w aplikacji?");
-            Phone.Tap("zacząć od orientacji");
+            DoubleTap("zacząć od orientacji");
             Assert.Contains("Orientacja nie jest wyborem", Screen);
             Phone.Back();
+            Assert.Contains("Jak korzystać z przewodnika", Screen);
 
             Phone.Tap("Arrows");
             Phone.Tap("Otwórz Moją strefę");

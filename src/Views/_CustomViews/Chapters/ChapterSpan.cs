@@ -38,8 +38,10 @@ namespace MelbeRel.Views._CustomViews.Chapters
 		private async void GoToPage()
 		{
 			// Pushes onto the last page of the main page's stack, so the new page opens above
-			// whatever is showing; PageToGo should be set before the tap.
-			await Application.Current.MainPage.Navigation.NavigationStack.LastOrDefault().Navigation.PushAsync(PageToGo);
+			// whatever is showing; PageToGo should be set before the tap. A second quick tap,
+			// while PageToGo is still on the stack, pushes nothing.
+			if (!Application.Current.MainPage.Navigation.NavigationStack.Contains(PageToGo))
+				await Application.Current.MainPage.Navigation.NavigationStack.LastOrDefault().Navigation.PushAsync(PageToGo);
 		}
 	}
 }
