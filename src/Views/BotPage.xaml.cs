@@ -57,7 +57,7 @@ namespace MelbeRel.Views
 
         }
         
-        private void AddElementoToChildView(IList<View> source, string text, Page pageToGo = null)
+        private void AddElementToChildView(IList<View> source, string text, Page pageToGo = null)
         {
             source.Add(new CustomViews.MyZoneMainListElement(pageToGo, text));
         }
@@ -68,7 +68,7 @@ namespace MelbeRel.Views
             // without another lookup.
             Page chapterPageLinkElement = await ChapterInfoHolder.GetChapterPageLink(chapterCode, positionNumber);
             
-            AddElementoToChildView(ElementsStackLayout.Children, topicName, chapterPageLinkElement);
+            AddElementToChildView(ElementsStackLayout.Children, topicName, chapterPageLinkElement);
         }
         
         private void AddLabel(string text)

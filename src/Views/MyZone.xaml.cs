@@ -46,12 +46,12 @@ namespace MelbeRel.Views
             AddMyZoneInfoButton();
             // Every target page is built here when MyZone is constructed, not when its link is
             // tapped.
-            AddElementoToChildView(ElementsStackLayout.Children, "Moje zakładki", new Bookmarks());
+            AddElementToChildView(ElementsStackLayout.Children, "Moje zakładki", new Bookmarks());
 
-            AddElementoToChildView(ElementsStackLayout.Children, "Dziennik emocji", new EmotionDiaryMenu());
-            AddElementoToChildView(ElementsStackLayout.Children, "Przed coming outem", new ComingOutExcercise());
-            AddElementoToChildView(ElementsStackLayout.Children, "Ćwiczenie dla par",new CoupleExcerciseMenu());
-            AddElementoToChildView(ElementsStackLayout.Children, "Moje notatki", new Notes());
+            AddElementToChildView(ElementsStackLayout.Children, "Dziennik emocji", new EmotionDiaryMenu());
+            AddElementToChildView(ElementsStackLayout.Children, "Przed coming outem", new ComingOutExcercise());
+            AddElementToChildView(ElementsStackLayout.Children, "Ćwiczenie dla par",new CoupleExcerciseMenu());
+            AddElementToChildView(ElementsStackLayout.Children, "Moje notatki", new Notes());
         }
 
         private void AddMyZoneInfoButton()
@@ -78,7 +78,7 @@ namespace MelbeRel.Views
         /// <summary>
         /// With pageToGo null, the entry is still added, with no page behind it.
         /// </summary>
-        private void AddElementoToChildView(IList<View> source, string text, Page pageToGo = null)
+        private void AddElementToChildView(IList<View> source, string text, Page pageToGo = null)
         {
             source.Add(new MyZoneMainListElement(pageToGo, text));
         }
