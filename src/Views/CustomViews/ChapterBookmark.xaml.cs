@@ -106,13 +106,13 @@ namespace MelbeRel.Views.CustomViews
 
             // Runs after the dialog even when the user answered "Nie"; a "Nie" answer falls
             // through every branch and only redraws the icon.
-            var userLogged = await UserManager.CheckIfPinExists();
+            var userExists = await UserManager.CheckIfPinExists();
 
             // The guest branch wins whenever the user confirms, so a guest never saves or deletes;
             // the PIN check only chooses login (PIN exists) or register (no PIN).
             if (!UserManager.IsUserLoggedIn && answer)
             {
-                if (userLogged)
+                if (userExists)
                 {
                     await Navigation.PushAsync(new LoginPage(true));
                 }

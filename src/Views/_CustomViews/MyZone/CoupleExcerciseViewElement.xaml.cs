@@ -45,10 +45,10 @@ namespace MelbeRel.Views._CustomViews.MyZone
         }
         private void SetButtonClickHandlers()
         {
-            DeleteButton.Clicked += async (sender, args) => { await DeletNoteAsync(); };
+            DeleteButton.Clicked += async (sender, args) => { await DeleteElementAsync(); };
             EditDescriptionButton.Clicked += async (sender, args) => { await Navigation.PushAsync(new CoupleExcerciseEdit(true, Data)); };
         }
-        private async Task DeletNoteAsync()
+        private async Task DeleteElementAsync()
         {
             // Only a "Tak" answer deletes; "Nie" or dismissing leaves the entry untouched.
             if (await CurrentPage.DisplayAlert("Usuwanie", "Czy na pewno chcesz usunąć ten wpis?", "Tak", "Nie"))
