@@ -20,7 +20,6 @@ namespace MelbeRel
         {
             // Must run first so the colour and style resources exist before MainMenu is built.
             InitializeComponent();
-            ResourceTextFileReader resourceTextFileReader = new ResourceTextFileReader();
             MainPage = new NavigationPage(new MainMenu());
         }
         /// <summary>

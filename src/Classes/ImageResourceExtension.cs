@@ -19,11 +19,9 @@ namespace MelbeRel.Classes
             if (Source == null)
                 return null;
 
-            string imageSource = Source;
-
             // Resolves against this assembly, so the image must be an embedded resource here. A
             // missing Source yields null, not an image.
-            return ImageSource.FromResource(imageSource, typeof(ImageResourceExtension).GetTypeInfo().Assembly);
+            return ImageSource.FromResource(Source, typeof(ImageResourceExtension).GetTypeInfo().Assembly);
         }
     }
 }

@@ -77,11 +77,9 @@ namespace MelbeRel.Views.CustomViews
         private async Task OnAreaTappedAsync()
         {
             var page = new EmotionDescription(Data);
-            var list = Navigation.NavigationStack;
-
             // Only the top page's type is compared, so a second detail page is never pushed over
             // an existing one, whichever entry it shows.
-            var item = list[Navigation.NavigationStack.Count - 1];
+            var item = Navigation.NavigationStack[Navigation.NavigationStack.Count - 1];
 
             if (item.GetType() != page.GetType())
             {
